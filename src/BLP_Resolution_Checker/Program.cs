@@ -33,16 +33,16 @@ namespace blp_res_checker
                     header = new byte[8];
                     fs.Read(header, 0, header.Length);
 
-                    uint hex1 = BitConverter.ToUInt32(header.Take(4).ToArray(), 0);
-                    uint hex2 = BitConverter.ToUInt32(header.Skip(4).Take(4).ToArray(), 0);
+                    uint width = BitConverter.ToUInt32(header.Take(4).ToArray(), 0);
+                    uint height = BitConverter.ToUInt32(header.Skip(4).Take(4).ToArray(), 0);
 
-                    if ((!IsPowerOfTwo(hex1) || !IsPowerOfTwo(hex2)))
+                    if ((!IsPowerOfTwo(width) || !IsPowerOfTwo(height)))
                     {
-                        invalidFiles.Add(string.Format("{0} is a broken file. Resolution: {1} x {2}", blpFile, hex1, hex2));
+                        invalidFiles.Add(string.Format("{0} is a broken file. Resolution: {1} x {2}", blpFile, width, height));
                     }
                     else
                     {
-                        validFiles.Add(string.Format("{0} is a valid file. Resolution: {1} x {2}", blpFile, hex1, hex2));
+                        validFiles.Add(string.Format("{0} is a valid file. Resolution: {1} x {2}", blpFile, width, height));
                     }
                 }
             }
