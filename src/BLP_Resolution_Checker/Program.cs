@@ -36,7 +36,7 @@ namespace blp_res_checker
                     uint width = BitConverter.ToUInt32(header.Take(4).ToArray(), 0);
                     uint height = BitConverter.ToUInt32(header.Skip(4).Take(4).ToArray(), 0);
 
-                    if ((!IsPowerOfTwo(width) || !IsPowerOfTwo(height)))
+                    if (!IsPowerOfTwo(width) || !IsPowerOfTwo(height))
                     {
                         invalidFiles.Add(string.Format("{0} is a broken file. Resolution: {1} x {2}", blpFile, width, height));
                     }
