@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 
 namespace blp_res_checker
@@ -33,8 +32,8 @@ namespace blp_res_checker
                     header = new byte[8];
                     fs.Read(header, 0, header.Length);
 
-                    uint width = BitConverter.ToUInt32(header.Take(4).ToArray(), 0);
-                    uint height = BitConverter.ToUInt32(header.Skip(4).Take(4).ToArray(), 0);
+                    uint width = BitConverter.ToUInt32(header, 0);
+                    uint height = BitConverter.ToUInt32(header, 4);
 
                     if (!IsPowerOfTwo(width) || !IsPowerOfTwo(height))
                     {
